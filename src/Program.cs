@@ -13,7 +13,7 @@ namespace ObvoNia
     {
         private static void ZachytVsechnyNezachyceneVyjimky(object sender, UnhandledExceptionEventArgs e)
         {
-            Console.WriteLine("Nastala neočekávaná chyba v OBJEKTU {1}.{0}Text chyby: {2}", Environment.NewLine, sender.ToString().ToUpper(), e.ToString());
+            Console.WriteLine("Nastala neočekávaná chyba v OBJEKTU {1}.{0}Text chyby: {2}", Environment.NewLine, sender.ToString().ToUpper(), e.ExceptionObject);
         }
 
 
