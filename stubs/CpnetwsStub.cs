@@ -105,6 +105,7 @@ namespace CpnetwsStub
                 case "OvereniTransakce": return OvereniTransakce(p);
                 case "RealizaceTransakce": return RealizaceTransakce(p("Autentizacni_kod"), p("Cislo_transakce"));
                 case "OvereniStornoTransakce": return OvereniStornoTransakce(p("Autentizacni_kod"), p("Cislo_transakce"));
+                // Vystupy has refused any operation not served before this is called.
                 default: return RealizaceStornoTransakce(p("Autentizacni_kod"), p("Cislo_transakce"), p("Cislo_transakce_storno"));
             }
         }
