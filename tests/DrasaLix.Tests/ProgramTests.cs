@@ -65,8 +65,10 @@ namespace ObvoNia.Tests
         /// </summary>
         private static string[] Vysledek(params string[] argumenty)
         {
+            string soubor = Path.Combine(Adresar, argumenty[0] + ".txt");
+            File.Delete(soubor);
             Spust(Adresar, argumenty);
-            return File.ReadAllText(Path.Combine(Adresar, argumenty[0] + ".txt")).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            return File.ReadAllText(soubor).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
         }
 
         private static string Kod()
