@@ -47,13 +47,11 @@ namespace ObvoNia
                 if (commandlineargs[2].ToLower() == "gettransakcelimit")
                 {
                     // int.ToString selects the string overload of ZapisVysledek, so the file
-                    // always starts with "V:000". A -1 from a missing certificate is written the
-                    // same way.
+                    // always starts with "V:000".
                     Servis.ZapisVysledek(commandlineargs[1].ToLower(), Servis.GetTransakceLimit().ToString());
                 }
                 else if (commandlineargs[2].ToLower() == "getbankakodlist")
                 {
-                    // A null list from a missing certificate is written as an empty data line.
                     Servis.ZapisVysledek(commandlineargs[1].ToLower(), Servis.GetBankaKodList());
                 }
 

@@ -227,8 +227,8 @@ namespace ObvoNia
             catch (DirectoryNotFoundException)
             {
                 Console.WriteLine("Nenalezen certifikát {0} !", Settings.Default.CertificateFile);
-                // -1 marks a missing certificate directory.
-                return -1;
+                // Thrown on after the message, so no result file is written, as for a missing file.
+                throw;
             }
 
             return client.GetTransakceLimit();
@@ -247,8 +247,8 @@ namespace ObvoNia
             catch (DirectoryNotFoundException)
             {
                 Console.WriteLine("Nenalezen certifikát {0} !", Settings.Default.CertificateFile);
-                // null marks a missing certificate directory.
-                return null;
+                // Thrown on after the message, so no result file is written, as for a missing file.
+                throw;
             }
 
             return client.GetBankaKodList();
