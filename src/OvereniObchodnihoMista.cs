@@ -39,9 +39,9 @@ namespace ObvoNia
             catch (DirectoryNotFoundException)
             {
                 Console.WriteLine("Nenalezen certifikát {0} !", Settings.Default.CertificateFile);
-                // Only a missing directory is caught. Returning here skips the call, so Stav and
-                // Autentizacni_kod stay null.
-                return;
+                // Only a missing directory is caught. It is thrown on after the message, so no
+                // result file is written, as for a missing file.
+                throw;
             }
 
             string _Autentizacni_kod;

@@ -42,9 +42,8 @@ namespace ObvoNia
             catch (DirectoryNotFoundException)
             {
                 Console.WriteLine("Nenalezen certifikát {0} !", Settings.Default.CertificateFile);
-                // Returning here skips the service call. The string results stay null and the
-                // decimals stay zero.
-                return;
+                // Thrown on after the message, so no result file is written, as for a missing file.
+                throw;
             }
 
             string _Stav;

@@ -74,8 +74,8 @@ namespace ObvoNia
             catch (DirectoryNotFoundException)
             {
                 Console.WriteLine("Nenalezen certifikát {0} !", Settings.Default.CertificateFile);
-                // Returning here skips the service call, so Stav and the other results stay unset.
-                return;
+                // Thrown on after the message, so no result file is written, as for a missing file.
+                throw;
             }
 
 

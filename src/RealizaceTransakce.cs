@@ -34,7 +34,7 @@ namespace ObvoNia
             catch (DirectoryNotFoundException)
             {
                 Console.WriteLine("Nenalezen certifikát {0} !", Settings.Default.CertificateFile);
-                return;
+                throw;
             }
 
 

@@ -101,7 +101,14 @@ namespace ObvoNia.Tests
             File.Copy(Path.Combine(Adresar, "DrasaLix.exe"), Path.Combine(adresar, "DrasaLix.exe"));
             File.WriteAllText(Path.Combine(adresar, "DrasaLix.exe.config"), File.ReadAllText(Path.Combine(Adresar, "DrasaLix.exe.config")).Replace("<value>klient.pfx</value>", "<value>chybi/klient.pfx</value>"));
 
-            Assert.Contains("Nenalezen certifikát chybi/klient.pfx !", Spust(adresar, "c1", "gettransakcelimit").vystup);
+            // The run fails and writes no result file that could pass for an answer.
+            foreach (string[] argumenty in new[] { new[] { "c1", "gettransakcelimit" }, new[] { "c2", "overeniom", "12345678;pokladna" }, new[] { "c3", "overenitransakce", "a;1;1;0100;1;;;;;;;;;;;;;h" }, new[] { "c4", "overenistornotransakce", "a;1" } })
+            {
+                var vysledek = Spust(adresar, argumenty);
+                Assert.Contains("Nenalezen certifikát chybi/klient.pfx !", vysledek.vystup);
+                Assert.NotEqual(0, vysledek.kod);
+                Assert.False(File.Exists(Path.Combine(adresar, argumenty[0] + ".txt")));
+            }
             Directory.Delete(adresar, true);
         }
 
