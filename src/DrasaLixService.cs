@@ -31,14 +31,15 @@ namespace ObvoNia
                     // client while this one waited.
                     if (client == null)
                     {
-                        client = new ObvoNia.DrasaLix.CPNETWS();
+                        // Published only once the certificate is on it.
+                        ObvoNia.DrasaLix.CPNETWS novy = new ObvoNia.DrasaLix.CPNETWS();
 
                         //certifikat
                         if (File.Exists(ObvoNia.Properties.Settings.Default.CertificateFile))
                         {
                             // The certificate is read from the file's bytes with its password and
                             // kept in the machine key store.
-                            client.ClientCertificates.Add
+                            novy.ClientCertificates.Add
                             (
                                new X509Certificate2(System.IO.File.ReadAllBytes(ObvoNia.Properties.Settings.Default.CertificateFile), ObvoNia.Properties.Settings.Default.CertificatePassword, X509KeyStorageFlags.MachineKeySet)
                             );
@@ -48,6 +49,8 @@ namespace ObvoNia
                             // A missing certificate file stops the call with this error.
                             throw new DirectoryNotFoundException("Nenalezen certifikát " + ObvoNia.Properties.Settings.Default.CertificateFile + " !");
                         }
+
+                        client = novy;
                     }
 
                 }
